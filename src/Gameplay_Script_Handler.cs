@@ -484,11 +484,11 @@ public class Gameplay_Script_Handler : MonoBehaviour
 				GameConstants.addCoins();
 
 				// Unlocks the next level only when the level just played is the highest unlocked,
-				// so replaying an older level unlocks nothing; the last level never unlocks past
-				// totalLevels.Length.
+				// so replaying an older level unlocks nothing; totalLevels holds an unused index 0, so
+				// the last level, totalLevels.Length - 1, unlocks nothing.
 				if (PlayerPrefs.GetInt(GameConstants.selectedPref, 1) == PlayerPrefs.GetInt(GameConstants.unlockedPref, 1))
 				{
-				  if(selectedLevel_Prefs<totalLevels.Length)  
+				  if(selectedLevel_Prefs<totalLevels.Length-1)  
 				  {
 					PlayerPrefs.SetInt(GameConstants.unlockedPref, PlayerPrefs.GetInt(GameConstants.unlockedPref, 1) + 1);
 					unlockedLevel_Prefs=PlayerPrefs.GetInt(GameConstants.unlockedPref, 1);
