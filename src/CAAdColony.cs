@@ -74,6 +74,7 @@ internal class CAAdColony:AdNetwork
             if(isAvailableAppnext == true)
             {
                 interstitial.showAd();
+                isAvailableAppnext = false;
                 // The next ad is requested straight after showing; its result arrives later
                 // through onAdLoaded or onFailAd.
                 interstitial.loadAd();

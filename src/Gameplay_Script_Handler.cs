@@ -122,9 +122,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
 			RenderSettings.fog = true;
 		}
 
-		// The bound allows selectedLevel_Prefs to equal totalLevels.Length, while totalLevels is
-		// indexed directly by level number, so index 0 is never loaded here.
-		if (selectedLevel_Prefs<=totalLevels.Length)
+		// totalLevels is indexed directly by level number, so the bound stops below its length and
+		// index 0 is never loaded here.
+		if (selectedLevel_Prefs<totalLevels.Length)
 		{
 			loadNextLevel(selectedLevel_Prefs);
 		}

@@ -40,13 +40,13 @@ public class HomingMissile_Launcher : MonoBehaviour
 			{
 				transform.LookAt(new Vector3(closestTarget.transform.position.x, closestTarget.transform.position.y + 1f, closestTarget.transform.position.z));
 			}
-			// Moves 1 to 8 units every frame; with velocity at 0 the clamp gives 1 unit per frame,
-			// tied to frame rate rather than time.
-			transform.position += Mathf.Clamp(velocity + 0.4f, 1f, 8f) * transform.forward;
+			// Moves 1 to 8 units per 1/30 s, the phones' default frame time, in scaled time; with
+			// velocity at 0 the clamp gives 1 unit.
+			transform.position += Mathf.Clamp(velocity + 0.4f, 1f, 8f) * 30f * Time.deltaTime * transform.forward;
 		}
 		else if (target == null)
 		{
-			transform.position += Mathf.Clamp(velocity + 0.4f, 1f, 8f) * transform.forward;
+			transform.position += Mathf.Clamp(velocity + 0.4f, 1f, 8f) * 30f * Time.deltaTime * transform.forward;
 		}
 
 	}

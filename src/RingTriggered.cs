@@ -14,7 +14,7 @@ public class RingTriggered : MonoBehaviour {
 
 	void OnTriggerEnter (Collider other)
 	{
-		if(other.gameObject.CompareTag ("Player"))
+		if(other.gameObject.CompareTag ("Player") && m_Player == null)
 		{
 			m_Player = other.gameObject;
 			transform.GetChild (0).GetComponent <MeshRenderer> ().enabled = false;

@@ -241,14 +241,16 @@ public class GameplayTests : GameTest
 	public void PauseFreezesTheGameUntilResumeRestartOrHome()
 	{
 		Play(1);
-		Assert.Contains("ad requested for scene 3", Run("key Escape"));
+		Assert.Contains("ad requested for scene 3", Run("send Gameplay ThrowStar", "key Escape"));
 		Assert.NotNull(Find("PauseDialog"));
 		Assert.Null(Find("MiniMap"));
 		Assert.False(Get<AudioSource>("Music").isPlaying);
 		Run("send Gameplay PlayerDied", "wait 4");
 		Assert.Null(Find("LevelFailDialog"));
-		Run("send Gameplay resume_game_play");
+		Assert.Equal(40, Health("Enemy1"));
+		Run("send Gameplay resume_game_play", "wait 0.7");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(20, Health("Enemy1"));
 		Assert.Null(Find("PauseDialog"));
 		Assert.True(Get<AudioSource>("Music").isPlaying);
 
