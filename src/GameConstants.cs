@@ -20,9 +20,9 @@ public class GameConstants : MonoBehaviour
 	{
 		PlayerPrefs.SetInt(coinsPref,PlayerPrefs.GetInt(coinsPref,0)+200);
 	}
-	public static void setCoins(int temp)
+	public static void setCoins(int coins)
 	{
-		PlayerPrefs.SetInt(coinsPref,temp);	
+		PlayerPrefs.SetInt(coinsPref,coins);	
 	}
 	public static int getCoins()
 	{

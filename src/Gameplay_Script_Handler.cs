@@ -237,10 +237,10 @@ public class Gameplay_Script_Handler : MonoBehaviour
 	/// <summary>
 	/// true completes the level and false fails it, each after a 3 second delay.
 	/// </summary>
-	public IEnumerator DelayWaitDied(bool temp)
+	public IEnumerator DelayWaitDied(bool levelWon)
 	{
 		yield return new WaitForSeconds(3);
-		if (temp)
+		if (levelWon)
 		  level_complete_dailoug();
 		else
 		  level_fail_dailoug("You have got killed by enemies, Better luck next time.");
@@ -260,9 +260,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
 			   sprintButton.sprite=sprint[0];
 		   }
 	}
-	public void crouchToggle(bool temp)
+	public void crouchToggle(bool crouching)
 	{
-		if (temp)
+		if (crouching)
 			CrouchButton.sprite=crouch[1];
 		else
 			CrouchButton.sprite=crouch[0];
@@ -305,9 +305,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
 	/// <summary>
 	/// At zero or below, the player in the current level is told to switch weapons.
 	/// </summary>
-	public void UpdateWeaponsInfo(Text temp, int remaining)
+	public void UpdateWeaponsInfo(Text countText, int remaining)
 	{
-		temp.text =string.Empty+remaining;
+		countText.text =string.Empty+remaining;
 		if(remaining<=0)
 			 totalLevels[selectedLevel_Prefs].GetComponent<LevelHandler>().policePerson.GetComponent<PlayerWeaponManager>().switchWeapon();
 	}
@@ -340,9 +340,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
 		gp_3.SetActive(true);
 	}
 
-	void objective_text(string temp)
+	void objective_text(string objective)
 	{
-		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text=temp;
+		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text=objective;
 	}
 	
 	public void Ok_dailoug_pressed()
@@ -429,7 +429,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 	/// level_complete_or_fail_event makes win and fail mutually exclusive, and each runs at most
 	/// once per scene load.
 	/// </summary>
-	public void level_fail_dailoug(string temp)
+	public void level_fail_dailoug(string message)
 	{
 		if (!level_complete_or_fail_event)
 		{
@@ -445,7 +445,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 					SoundManager_Script._instance.levelFail_Or_CompleteSound(SoundManager_Script._instance.levelFail);
 				}
 				Map_Player.SetActive(false);
-				levelFailtext.text=temp;
+				levelFailtext.text=message;
 				hide_all_game_play_buttons();
 				Handheld.Vibrate();
 				Time.timeScale=0.0000001f;

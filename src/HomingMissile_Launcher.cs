@@ -15,7 +15,7 @@ public class HomingMissile_Launcher : MonoBehaviour
 	public float velocity;
 	public bool enemyFound = false;
 	public bool followTarget = false;
-	private GameObject temp;
+	private GameObject nearestEnemy;
 	public bool isKnife;
 	public bool isStar;
 	public bool isArrow;
@@ -70,7 +70,7 @@ public class HomingMissile_Launcher : MonoBehaviour
 
 	/// <summary>
 	/// Only enemies within a squared distance of 700, about 26.5 units, of the throw point count.
-	/// When none are that close, temp keeps its last value, which is null on a fresh projectile.
+	/// When none are that close, nearestEnemy keeps its last value, which is null on a fresh projectile.
 	/// </summary>
 	private GameObject findClosestTarget()
 	{
@@ -83,11 +83,11 @@ public class HomingMissile_Launcher : MonoBehaviour
 			float dSqrToTarget = directionToTarget.sqrMagnitude;
 			if (dSqrToTarget < closetDistanceSqr)
 			{
-				temp = enemiesInScene[i];
+				nearestEnemy = enemiesInScene[i];
 				closetDistanceSqr = dSqrToTarget;
 			}
 		}
-		return temp;
+		return nearestEnemy;
 	}
 
 	/// <summary>

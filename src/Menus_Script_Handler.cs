@@ -211,36 +211,36 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 		}
 	}
 
-	public void aboutUsDialoug(bool temp){
+	public void aboutUsDialoug(bool show){
 
 		if (null != SoundManager_Script._instance)
 		{
 			SoundManager_Script._instance.buttonClickSound();
 		}
 
-		if (temp) {
+		if (show) {
 			
 			aboutUs_Dialoug.SetActive (true);
 
-		} else if (!temp) {
+		} else if (!show) {
 			
 			aboutUs_Dialoug.SetActive (false);
 
 		}
 	}
 
-	public void settingsDialoug(bool temp){
+	public void settingsDialoug(bool show){
 
 		if (null != SoundManager_Script._instance)
 		{
 			SoundManager_Script._instance.buttonClickSound();
 		}
 
-		if (temp) {
+		if (show) {
 			
 			settings_Dialoug.SetActive (true);
 
-		} else if (!temp) {
+		} else if (!show) {
 			
 			settings_Dialoug.SetActive (false);
 
@@ -322,13 +322,13 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	/// 1, 2 and 3 map to quality indices 1, 3 and 5. Any other value changes nothing, not even the
 	/// check marks.
 	/// </summary>
-	public void changeQuality_Settings(int temp){
+	public void changeQuality_Settings(int quality){
 		if (null != SoundManager_Script._instance)
 		{
 			SoundManager_Script._instance.buttonClickSound();
 		}
 
-		switch(temp){
+		switch(quality){
 
 		case 1:
 			QualitySettings.SetQualityLevel (1, false);

@@ -20,19 +20,19 @@ public class PlayerWeaponManager : MonoBehaviour {
 	/// Every weapon, the left hand and the bow are cleared first, so exactly one weapon is active
 	/// afterwards. Only arrows put the bow in the left hand.
 	/// </summary>
-	public void assignWeapon(int temp){
+	public void assignWeapon(int weaponNo){
 		SwitchBtn.sprite = SwordSprite;
-		currentWeapon = temp;
+		currentWeapon = weaponNo;
 		foreach(GameObject Weapon in allWeapons)
 		{
 			Weapon.SetActive(false);
 		}
 		GetComponent <vMeleeManager>().leftWeapon = null;
 		Bow.SetActive(false);
-		if (temp != 0) {
-			GetComponent <vMeleeManager>().rightWeapon = allWeapons[temp-1].GetComponent<vMeleeWeapon>();
-			allWeapons[temp-1].SetActive(true);
-			switch(temp)
+		if (weaponNo != 0) {
+			GetComponent <vMeleeManager>().rightWeapon = allWeapons[weaponNo-1].GetComponent<vMeleeWeapon>();
+			allWeapons[weaponNo-1].SetActive(true);
+			switch(weaponNo)
 			{
 			case 1: //Sword
 				SwitchBtn.sprite = SwordSprite;
