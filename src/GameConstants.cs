@@ -28,11 +28,11 @@ public class GameConstants : MonoBehaviour
 	{
 		return PlayerPrefs.GetInt(coinsPref,0);
 	}
-	public static void setSwordNo(int index)
+	public static void setSwordUnlocked(int index)
 	{
 		PlayerPrefs.SetInt(unlockSwordPref+index,1);	
 	}
-	public static int getSwordNumber(int index)
+	public static int getSwordUnlocked(int index)
 	{
 		return PlayerPrefs.GetInt(unlockSwordPref+index,0);
 	}

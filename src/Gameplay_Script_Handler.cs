@@ -352,16 +352,16 @@ public class Gameplay_Script_Handler : MonoBehaviour
 		{
 			SoundManager_Script._instance.buttonClickSound();
 		}
-        StartCoroutine(disable_game_play_buttons_on_start(2f));
+        StartCoroutine(show_game_play_buttons_after(2f));
 		Map_Player.SetActive(true);
 	}
 	
 	/// <summary>
 	/// The buttons show up 2 seconds after the objective is dismissed.
 	/// </summary>
-	IEnumerator disable_game_play_buttons_on_start(float disable_time)
+	IEnumerator show_game_play_buttons_after(float delay_time)
 	{
-		yield return new WaitForSeconds(disable_time);
+		yield return new WaitForSeconds(delay_time);
 		show_all_game_play_buttons();
 	}
 

@@ -76,15 +76,15 @@ public class HomingMissile_Launcher : MonoBehaviour
 	{
 
 
-		float closetDistanceSqr = 700f;
+		float closestDistanceSqr = 700f;
 		for (int i = 0; i < enemiesInScene.Length; i++)
 		{
 			Vector3 directionToTarget = enemiesInScene[i].transform.position - Gameplay_Script_Handler.gsh.instantiatingPos.position;
 			float dSqrToTarget = directionToTarget.sqrMagnitude;
-			if (dSqrToTarget < closetDistanceSqr)
+			if (dSqrToTarget < closestDistanceSqr)
 			{
 				nearestEnemy = enemiesInScene[i];
-				closetDistanceSqr = dSqrToTarget;
+				closestDistanceSqr = dSqrToTarget;
 			}
 		}
 		return nearestEnemy;

@@ -433,7 +433,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 
 		initializeSwordSelection ();
 		
-		if (GameConstants.getSwordNumber (swordNo) == 1) {
+		if (GameConstants.getSwordUnlocked (swordNo) == 1) {
 			
 			GameConstants.swordNumber = swordNo;
 			
@@ -509,7 +509,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 
 		for(int i = 0 ; i < swordsButton.Length ; i ++){
 			
-			if(GameConstants.getSwordNumber(i+1) == 1){
+			if(GameConstants.getSwordUnlocked(i+1) == 1){
 				swordsButton[i].transform.GetChild(0).GetComponent <Text> ().text = "Equip";
 				swordsButton[i].transform.GetChild(1).gameObject.SetActive(false);
 			}
@@ -529,7 +529,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 		if (swordsPrice <= GameConstants.getCoins ()) {
 			
 			GameConstants.setCoins (GameConstants.getCoins () - swordsPrice);
-			GameConstants.setSwordNo (swordNo);
+			GameConstants.setSwordUnlocked (swordNo);
 			
 			coinsText.text = string.Empty + GameConstants.getCoins ();
             

@@ -80,7 +80,7 @@ public class MenuTests : GameTest
 		Assert.False(Marked(2));
 		Assert.Equal("Equip", Find("Sword2").transform.GetChild(0).GetComponent<Text>().text);
 		Run("send Menu swordsSelection 4");
-		Assert.Equal(0, GameConstants.getSwordNumber(4));
+		Assert.Equal(0, GameConstants.getSwordUnlocked(4));
 		Assert.False(Marked(4));
 	}
 
