@@ -100,7 +100,7 @@ public class HomingMissile_Launcher : MonoBehaviour
 		Debug.Log("Collidertag: " + col.gameObject.tag);
 		if (col.gameObject.CompareTag("Enemy"))
 		{
-            ApplyDamage(col.transform.gameObject);
+            ApplyDamage(col.gameObject);
             Destroy(gameObject);
         }
 		else if (col.gameObject.CompareTag("Weapon") || col.gameObject.CompareTag("Player"))
@@ -155,7 +155,7 @@ public class HomingMissile_Launcher : MonoBehaviour
             Debug.Log("SpearDamagedCalled");
         }
         // Retags a dead enemy so later throws stop picking it as a target.
-        if (enemy.gameObject.GetComponent<v_AIController>().currentHealth<=0)
+        if (enemy.GetComponent<v_AIController>().currentHealth<=0)
         {
             enemy.tag = "Untagged";
 

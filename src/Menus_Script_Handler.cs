@@ -505,7 +505,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	/// </summary>
 	private void initializeSwordSelection(){
 
-		coinsText.GetComponent <Text> ().text = string.Empty + GameConstants.getCoins ();
+		coinsText.text = string.Empty + GameConstants.getCoins ();
 
 		for(int i = 0 ; i < swordsButton.Length ; i ++){
 			
